@@ -1,0 +1,69 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Size {
+	[System.NonSerialized]
+	public static int SAMPLE_WIDTH = 640;
+	[System.NonSerialized]
+	public static int SAMPLE_HEIGHT = 960;
+	[System.NonSerialized]
+	public static float SAMPLE_RATIO = 0.6666f;
+	
+	[System.NonSerialized]
+	public static RATIO_TYPE ratio_type = RATIO_TYPE.WIDTH;
+	
+	public float w;
+	public float h;
+	public float wh;
+	public float hh;
+	
+	public Size(float w, float h) {
+		this.w = w;
+		this.h = h;
+		this.wh = w / 2;
+		this.hh = h / 2;
+		float tmp;
+		tmp = w / h;
+		if (!(tmp <= SAMPLE_RATIO)) {
+			ratio_type = RATIO_TYPE.HEIGHT;
+		}
+	}
+	
+	public static Size GetRect(float rw, float rh) {
+		if (ratio_type == RATIO_TYPE.WIDTH) {
+			return GetRectByWidth(rw, rh);
+		} else {
+			return GetRectByHeight(rw, rh);
+		}
+	}
+	
+	public static Size GetRectByWidth(float rw, float rh) {
+		float rate_w = (float)rw / (float)SAMPLE_WIDTH;
+		float ratio = (float)rh / (float)rw;
+		float w;
+		if (Screen.orientation == ScreenOrientation.Portrait) {
+			w = ((float)Screen.width * rate_w);
+		} else {
+			w = ((float)Screen.height * rate_w);
+		}
+		float h = w * ratio;
+		return new Size(w, h);
+	}
+	
+	public static Size GetRectByHeight(float rw, float rh) {
+		float rate_h = (float)rh / (float)SAMPLE_HEIGHT;
+		float ratio = (float)rw / (float)rh;
+		float h;
+		if (Screen.orientation == ScreenOrientation.Portrait) {
+			h = ((float)Screen.height * rate_h);
+		} else {
+			h = ((float)Screen.width * rate_h);
+		}
+		float w = h * ratio;
+		return new Size(w, h);
+	}
+	
+	public virtual void Main() {
+		
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum STATE : int
+{
+	NONE = 0,
+	GAME_MAIN = 1,
+}
