@@ -238,6 +238,49 @@ public class Alpaka : MonoBehaviour
     {
     }
 
+    public virtual bool Attack(Alpaka food)
+    {
+        return false;
+    }
+
+    public virtual bool Mix(Alpaka food)
+    {
+        return false;
+    }
+
+    public virtual bool CheckAttackFood(Alpaka food)
+    {
+        return false;
+    }
+
+    public virtual void SetAttackFood(Alpaka food)
+    {
+    }
+
+    public virtual void SetNextAttackFood()
+    {
+    }
+
+    public virtual IEnumerator DoDamage()
+    {
+        yield break;
+    }
+
+    public virtual IEnumerator DoMix(Alpaka food)
+    {
+        yield break;
+    }
+
+    public virtual IEnumerator LevelUp()
+    {
+        yield break;
+    }
+
+    public virtual IEnumerator LastLevelUp()
+    {
+        yield break;
+    }
+
     public virtual Texture2D GetWalkTexture()
     {
         walk_count++;
