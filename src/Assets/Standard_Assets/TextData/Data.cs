@@ -93,7 +93,7 @@ public static class Data
 																	"ALPAKA_EXP",
 																	"ALPAKA_TYPE",
 																	"RARE",
-																	"RARE_LEVEL",							// レア出現更新フラグ
+																	"RARE_LEEVL",							// レア出現更新フラグ
 																	"ENDING_NOW"							// エンディング中
 																   };
 
