@@ -153,7 +153,7 @@ public class Book : MonoBehaviour
 
 		if (page_chg && rare_type==Data.YES) {
 			int prev_page = page;
-			page = page_prev[BOOK_TO_RARE];
+			page = page_prev[BOOK_TO_1];
 			page_prev[BOOK_TO_RARE] = prev_page;
 
 			rare_type = Data.NO;
