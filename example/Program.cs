@@ -26,29 +26,34 @@ public static class Program
 
 		Scene scene = Scene.Build();
 		string line;
-		while (!Player.quit && (line = input.ReadLine()) != null) {
-			string[] w = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0)
-				continue;
-			Console.WriteLine("> " + string.Join(" ", w));
-			if (w[0] == "wait" && w.Length == 2)
-				Player.Wait(Number(w[1]));
-			else if (w[0] == "tap" && w.Length == 3)
-				Player.Tap(new Vector3(Number(w[1]), Number(w[2]), 0));
-			else if (w[0] == "touch" && w.Length == 3 && w[1] == "food")
-				Touch(scene.alpaka_manager.foods[(int)Number(w[2])]);
-			else if (w[0] == "touch" && w.Length == 2 && w[1] == "enemy")
-				Touch(scene.alpaka_manager.enemy);
-			else if (w[0] == "key" && w.Length == 2 && w[1] == "escape")
-				Player.KeyUp(KeyCode.Escape);
-			else if (w[0] == "screen")
-				PrintScreen();
-			else
-				Console.Error.WriteLine("unknown command: " + line);
-		}
+		while (!Player.quit && (line = input.ReadLine()) != null)
+			Command(scene, line);
 		if (Player.quit)
 			Console.WriteLine("quit");
 		return 0;
+	}
+
+	// Runs one line of the input script.
+	public static void Command(Scene scene, string line)
+	{
+		string[] w = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0)
+			return;
+		Console.WriteLine("> " + string.Join(" ", w));
+		if (w[0] == "wait" && w.Length == 2)
+			Player.Wait(Number(w[1]));
+		else if (w[0] == "tap" && w.Length == 3)
+			Player.Tap(new Vector3(Number(w[1]), Number(w[2]), 0));
+		else if (w[0] == "touch" && w.Length == 3 && w[1] == "food")
+			Touch(scene.alpaka_manager.foods[(int)Number(w[2])]);
+		else if (w[0] == "touch" && w.Length == 2 && w[1] == "enemy")
+			Touch(scene.alpaka_manager.enemy);
+		else if (w[0] == "key" && w.Length == 2 && w[1] == "escape")
+			Player.KeyUp(KeyCode.Escape);
+		else if (w[0] == "screen")
+			PrintScreen();
+		else
+			Console.Error.WriteLine("unknown command: " + line);
 	}
 
 	static float Number(string s)
