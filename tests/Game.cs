@@ -22,6 +22,12 @@ public static class Game
 		.Where(f => !f.IsLiteral && !f.IsInitOnly && !f.FieldType.IsGenericType)
 		.ToDictionary(f => f, f => Copy(f.GetValue(null)));
 
+	// The tests' language is English unless a test sets LANG.
+	static Game()
+	{
+		Environment.SetEnvironmentVariable("LANG", "C");
+	}
+
 	static object Copy(object value)
 	{
 		Array array = value as Array;

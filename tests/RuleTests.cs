@@ -7,6 +7,25 @@ using Xunit;
 public class RuleTests
 {
 	[Fact]
+	public void EnergyCarriesIntoTheNextLevelAndStopsAtTheLast()
+	{
+		Game.Start("ALPAKA_LEVEL=1", "ALPAKA_EXP=38");
+		Assert.False(Data.CheckGaugeMax(1));
+		Assert.True(Data.CheckGaugeMax(2));
+		Assert.True(Data.UpdateExp(5));
+		Assert.Equal(2, Data.level);
+		Assert.Equal(3, Data.exp);
+		Assert.Equal("2", Game.Saved("ALPAKA_LEVEL"));
+		Assert.Equal("3", Game.Saved("ALPAKA_EXP"));
+		Assert.Equal("1", Game.Saved("LEVEL_ENABLED_0_2"));
+
+		Data.level = Data.LEVEL_MAX - 1;
+		Assert.Equal(Data.LEVEL_EXP[Data.LEVEL_MAX - 1], Data.GetNextExp());
+		Assert.False(Data.UpdateExp(1000));
+		Assert.Equal(Data.LEVEL_MAX - 1, Data.level);
+	}
+
+	[Fact]
 	public void PowerStopsAtItsMaximumAndEnemyHpAtZero()
 	{
 		Game.Start("ALPAKA_LEVEL=6", "POWER=55");
@@ -26,7 +45,7 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData(1, 3, 5, 30)]
+	[InlineData(0, 3, 5, 30)]
 	[InlineData(2, 6, 5, 30)]
 	[InlineData(4, 6, 10, 60)]
 	public void LaterPlaysEarnMore(int turn, int exp, int power, int damage)
