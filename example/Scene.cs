@@ -29,12 +29,11 @@ public class Scene
 		return alpaka;
 	}
 
-	static AudioSource Audio(GameObject go, string clip, float length, bool loop)
+	static void Audio(GameObject go, string clip, float length, bool loop)
 	{
 		AudioSource source = go.AddComponent<AudioSource>();
 		source.clip = new AudioClip(clip, length);
 		source.loop = loop;
-		return source;
 	}
 
 	// Builds the scene anew and registers the Book prefab.

@@ -19,7 +19,7 @@ public static class Game
 	// The game's static fields as a new process has them, before any script ran.
 	static readonly Dictionary<FieldInfo, object> initial = typeof(Data).Assembly.GetTypes()
 		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-		.Where(f => !f.IsLiteral && !f.IsInitOnly && !f.FieldType.IsGenericType)
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
 		.ToDictionary(f => f, f => Copy(f.GetValue(null)));
 
 	// The tests' language is English unless a test sets LANG.
