@@ -49,6 +49,22 @@ public class JobTests
 		Game.Play("wait 0.5");
 		Assert.Equal(FOOD_STATE.ENABLE, s.alpaka_manager.food_state[0]);
 		Assert.True(s.alpaka_manager.foods[0].renderer.enabled);
+
+		Game.Play("touch food 0", "wait 2", "touch food 0", "wait 0.5");
+		Assert.Equal("6", Game.Saved("ALPAKA_EXP"));
+		Assert.Equal("6", Game.Saved("ALPAKA_TOTAL_EXP"));
+	}
+
+	[Fact]
+	public void FeedKnocksDownEveryQueuedFood()
+	{
+		Scene s = Game.Start("FOOD_CHARGE_TIME_1=1", "FOOD_CHARGE_TIME_2=1");
+		Game.Play("wait 0.1");
+		// Far from the foods, so that all three are queued before the first is reached.
+		s.alpaka_manager.alpaka.transform.position = new Vector3(3, -4, 0);
+		Game.Play("touch food 0", "touch food 1", "touch food 2", "wait 6");
+		for (int i = 0; i < 3; i++)
+			Assert.Equal(Alpaka.STATE.DOWN, s.alpaka_manager.foods[i].state);
 	}
 
 	[Fact]

@@ -23,7 +23,7 @@ public class Size {
 		this.wh = w / 2;
 		this.hh = h / 2;
 		float tmp;
-		tmp = w / h;
+		tmp = (float)Screen.width / (float)Screen.height;
 		if (!(tmp <= SAMPLE_RATIO)) {
 			ratio_type = RATIO_TYPE.HEIGHT;
 		}

@@ -286,8 +286,8 @@ public static class Data
 			PlayerPrefs.SetInt ("ALPAKA_EXP", exp);
 			
 			// total_exp 保存
-			if ( total_exp + exp <= EXP_MAX ){
-				total_exp += exp;
+			if ( total_exp + m <= EXP_MAX ){
+				total_exp += m;
 			}else{
 				total_exp = EXP_MAX;
 			}
@@ -394,7 +394,7 @@ public static class Data
 		PlayerPrefs.SetInt ("ENEMY_ENABLE", NO);
 		
 		// EXPを出すのでMAXにしておく
-		exp = LEVEL_EXP [level];
+		exp = LEVEL_EXP [level+1];
 		PlayerPrefs.SetInt ("ALPAKA_EXP", exp);
 
 		PlayerPrefs.Save ();

@@ -253,7 +253,6 @@ public class AlpakaMain : Alpaka {
 				next_food[index-1] = next_food[index];
 			}
 		}
-		next_food[0] = null;
 		next_food[index-1] = null;
 
 		if(current_food != null)
