@@ -213,12 +213,12 @@ public static class Textures
 
     public static void Init()
     {
-        int num_num = default(int);
+        int i = default(int);
        
-        for (num_num = 0; num_num <= 9; num_num += 1)
+        for (i = 0; i <= 9; i += 1)
         {
-            num[num_num] = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition("img/a_number/num_", num_num))));
-            num_w[num_num] = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition("img/a_number_w/num_", num_num))));
+            num[i] = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition("img/a_number/num_", i))));
+            num_w[i] = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition("img/a_number_w/num_", i))));
         }
         back = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("img/a_button", Data.prefix), "/back"))));
         tweet = ((Texture2D)(Resources.Load("img/twitter")));
@@ -325,7 +325,7 @@ public static class Textures
         alpaka_mix = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("img/a_alpaka_rare_", level), "/alpaka_rare_"), level), "_mix"))));
     }
 
-    public static void LoatAnother()
+    public static void LoadAnother()
     {
         alpaka_another = ((Texture2D)(Resources.Load("img/a_alpaka_1/alpaka_trans")));
         if (Data.alpaka_type == 0)
@@ -723,7 +723,7 @@ public static class Textures
         }
     }
 
-    public static void StartEndingEmilyStr()
+    public static void StartEndingEnglishStr()
     {
         StopEnding();
         ending = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("img/a_ending", Data.prefix), "/ending_4"))));

@@ -347,7 +347,7 @@ public class Alpaka : MonoBehaviour
        		l_level = Data.rare_level;
        	}
        	
-        float prev_local_sclae_x = transform.localScale.x;
+        float prev_local_scale_x = transform.localScale.x;
 
         if (scale == SCALE.STAY)
         {
@@ -413,10 +413,10 @@ public class Alpaka : MonoBehaviour
 
         scale_type = scale;
         
-        if(prev_local_sclae_x < 0)
+        if(prev_local_scale_x < 0)
         {
-            float y = transform.localScale.x * -1;
-            transform.localScale = new Vector3(y,transform.localScale.y, transform.localScale.z);
+            float x = transform.localScale.x * -1;
+            transform.localScale = new Vector3(x,transform.localScale.y, transform.localScale.z);
         }
         
         if(food_id == FOOD_ID_MAIN && type == 1 && level >= 5)

@@ -200,7 +200,7 @@ public class AlpakaEnemy : Alpaka
     {
         int l_level = level;
 
-        float prev_local_sclae_x = transform.localScale.x;
+        float prev_local_scale_x = transform.localScale.x;
         if (scale == SCALE.STAY)
         {
             if (Data.alpaka_type == 1)
@@ -232,10 +232,10 @@ public class AlpakaEnemy : Alpaka
 
         scale_type = scale;
 
-        if (prev_local_sclae_x < 0)
+        if (prev_local_scale_x < 0)
         {
-            float y = transform.localScale.x * -1;
-            transform.localScale = new Vector3(y, transform.localScale.y, transform.localScale.z);
+            float x = transform.localScale.x * -1;
+            transform.localScale = new Vector3(x, transform.localScale.y, transform.localScale.z);
         }
         
         if (Data.alpaka_type == 0)

@@ -351,7 +351,7 @@ public class AlpakaMain : Alpaka {
 
 			if(level==0){
 				another.transform.position = transform.position;
-				Textures.LoatAnother();
+				Textures.LoadAnother();
 				Vector3 scale = new Vector3(2.388305f,1,2.783541f);
 
 				state=STATE.LEVEL_UP;

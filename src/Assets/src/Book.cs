@@ -64,12 +64,12 @@ public class Book : MonoBehaviour
 		if (!running) return;		
 		if (Input.GetMouseButtonUp(0))
 		{
-			Vector3 vc3 = new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			if (GuiResources.book_b_back.rect.Contains(vc3))
+			Vector3 pos = new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			if (GuiResources.book_b_back.rect.Contains(pos))
 			{
 				Close();
 			}
-			else if (GuiResources.book_b_prev.rect.Contains(vc3))
+			else if (GuiResources.book_b_prev.rect.Contains(pos))
 			{
 				if (rare_type==Data.NO) {
 					if ((book_type==0 && page>0) || (book_type==1 && page>1)) {
@@ -86,7 +86,7 @@ public class Book : MonoBehaviour
 					}
 				}
 			}
-			else if (GuiResources.book_b_next.rect.Contains(vc3))
+			else if (GuiResources.book_b_next.rect.Contains(pos))
 			{
 				if (rare_type==Data.NO) {
 					if (page!=(Data.LEVEL_MAX-1) && 
@@ -104,7 +104,7 @@ public class Book : MonoBehaviour
 					}
 				}
 			}
-			else if (GuiResources.book_b_type.rect.Contains(vc3))
+			else if (GuiResources.book_b_type.rect.Contains(pos))
 			{
 				int to = InvalidBookChg(true);
 				if (to!=BOOK_TO_NONE) {
@@ -115,20 +115,20 @@ public class Book : MonoBehaviour
 		}
 		else if (Input.GetMouseButtonDown(0))
 		{
-			Vector3 vc3 = new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			if (GuiResources.book_b_back.rect.Contains(vc3)) {
+			Vector3 pos = new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			if (GuiResources.book_b_back.rect.Contains(pos)) {
 				game_main.PlayClick();
 			}
-			else if (GuiResources.book_b_prev.rect.Contains(vc3)) {
+			else if (GuiResources.book_b_prev.rect.Contains(pos)) {
 				if (page>0)
 				game_main.PlayClick();
 			}
-			else if (GuiResources.book_b_next.rect.Contains(vc3)) {
+			else if (GuiResources.book_b_next.rect.Contains(pos)) {
 				if ((page!=(Data.LEVEL_MAX-1)) && 
 				    (Data.level_enabled[book_type, page+1]==Data.YES))
 				game_main.PlayClick();
 			}
-			else if (GuiResources.book_b_type.rect.Contains(vc3))
+			else if (GuiResources.book_b_type.rect.Contains(pos))
 			{
 				game_main.PlayClick();
 			}

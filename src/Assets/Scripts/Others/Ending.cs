@@ -238,7 +238,7 @@ public class Ending : MonoBehaviour
 		
 		if(Data.prefix == "_en")
 		{
-			Textures.StartEndingEmilyStr();
+			Textures.StartEndingEnglishStr();
 			ending_status = ENDING_STR;
 			
 			color = new Color(1,1,1,0.2f);
