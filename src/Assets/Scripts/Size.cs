@@ -23,7 +23,7 @@ public class Size {
 		this.wh = w / 2;
 		this.hh = h / 2;
 		float tmp;
-		tmp = (float)Screen.width / (float)Screen.height;
+		tmp = (float)Screen.width / Screen.height;
 		if (!(tmp <= SAMPLE_RATIO)) {
 			ratio_type = RATIO_TYPE.HEIGHT;
 		}
@@ -38,26 +38,26 @@ public class Size {
 	}
 	
 	public static Size GetRectByWidth(float rw, float rh) {
-		float rate_w = (float)rw / (float)SAMPLE_WIDTH;
-		float ratio = (float)rh / (float)rw;
+		float rate_w = rw / SAMPLE_WIDTH;
+		float ratio = rh / rw;
 		float w;
 		if (Screen.orientation == ScreenOrientation.Portrait) {
-			w = ((float)Screen.width * rate_w);
+			w = Screen.width * rate_w;
 		} else {
-			w = ((float)Screen.height * rate_w);
+			w = Screen.height * rate_w;
 		}
 		float h = w * ratio;
 		return new Size(w, h);
 	}
 	
 	public static Size GetRectByHeight(float rw, float rh) {
-		float rate_h = (float)rh / (float)SAMPLE_HEIGHT;
-		float ratio = (float)rw / (float)rh;
+		float rate_h = rh / SAMPLE_HEIGHT;
+		float ratio = rw / rh;
 		float h;
 		if (Screen.orientation == ScreenOrientation.Portrait) {
-			h = ((float)Screen.height * rate_h);
+			h = Screen.height * rate_h;
 		} else {
-			h = ((float)Screen.width * rate_h);
+			h = Screen.width * rate_h;
 		}
 		float w = h * ratio;
 		return new Size(w, h);

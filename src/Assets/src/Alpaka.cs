@@ -305,15 +305,15 @@ public class Alpaka : MonoBehaviour
         
     }
 
-    public virtual IEnumerator ChangeTarget(object force)
+    public virtual IEnumerator ChangeTarget(bool force)
     {
         state = STATE.STAY;
         if (running)
         {
             ChangeAlpaka(state, transform.position);
 
-            if (!(bool)force)
-                yield return new WaitForSeconds(Random.Range((int)MIN_TIME, (int)MAX_TIME));
+            if (!force)
+                yield return new WaitForSeconds(Random.Range(MIN_TIME, MAX_TIME));
         }
 
         if (running && state != STATE.DOWN && state != STATE.ATTACK && state != STATE.LEVEL_UP && state != STATE.DAMAGE && state != STATE.MIX)
