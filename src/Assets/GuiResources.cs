@@ -418,7 +418,7 @@ public static class GuiResources {
 				enabled_num ++;
 			}
 		}
-		float per = enabled_num * 1.0f / (Data.LEVEL_MAX * 2 + Data.RARE_MAX) * 1.0f * 100f;
+		float per = enabled_num * 1.0f / (Data.LEVEL_MAX * Data.ALPAKA_TYPE_MAX + Data.RARE_MAX) * 100f;
 		book_comp_num.SetNumber((int)per, true);
 
 		// 説明文章
