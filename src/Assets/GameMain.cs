@@ -194,8 +194,7 @@ public class GameMain : GameAbstruct {
 
       if (GuiResources.tweet.rect.Contains(pos)) {
         PlayClick();
-        var str = Data.GetTweetStr();
-        WebMediator.DoTweet(str);
+        WebMediator.DoTweet(Data.GetTweetStr());
         yield break;
       }
 

@@ -126,9 +126,8 @@ public static class GuiResources {
 
 		// 設定ボタン、ステータスボタン
 
-		int ad_n = 0;
 		size = Size.GetRectByWidth(90, 90);
-		top = scr_h - size.h - ad - ad_n;
+		top = scr_h - size.h - ad;
 		left = scr_w - size.w;
 		icon_status = new GuiUtils(left, top, size.w, size.h);
 
@@ -139,14 +138,14 @@ public static class GuiResources {
 		// ツイートボタン
 
 		size = Size.GetRectByWidth(82, 68);
-		top = scr_h - size.h - ad - ad_n;
+		top = scr_h - size.h - ad;
 		left = pad * 0.5f;
 		tweet = new GuiUtils(left, top, size.w, size.h);
 
 		// ミュートボタン
 
 		size = Size.GetRectByWidth(82, 68);
-		top = scr_h - size.h - ad - ad_n;
+		top = scr_h - size.h - ad;
 		left = tweet.rect.xMin + size.w;
 		icon_volume = new GuiUtils(left, top, size.w, size.h);
 

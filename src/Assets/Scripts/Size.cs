@@ -22,9 +22,7 @@ public class Size {
 		this.h = h;
 		this.wh = w / 2;
 		this.hh = h / 2;
-		float tmp;
-		tmp = (float)Screen.width / Screen.height;
-		if (!(tmp <= SAMPLE_RATIO)) {
+		if (!((float)Screen.width / Screen.height <= SAMPLE_RATIO)) {
 			ratio_type = RATIO_TYPE.HEIGHT;
 		}
 	}

@@ -213,9 +213,7 @@ public static class Textures
 
     public static void Init()
     {
-        int i = default(int);
-       
-        for (i = 0; i <= 9; i += 1)
+        for (int i = 0; i <= 9; i += 1)
         {
             num[i] = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition("img/a_number/num_", i))));
             num_w[i] = ((Texture2D)(Resources.Load(RuntimeServices.op_Addition("img/a_number_w/num_", i))));
@@ -276,7 +274,7 @@ public static class Textures
 
     public static void StartAlpakaNormal(int type, int level)
     {
-        string alpaka_pre = default(string);
+        string alpaka_pre;
        
         StopAlpaka();
         level += 1;
@@ -365,7 +363,7 @@ public static class Textures
 
     public static void StartEnemyAlpaka()
     {
-        string pre = default(string);
+        string pre;
        
         StopEnemyAlpaka();
         if (Data.alpaka_type == 0)
@@ -453,15 +451,15 @@ public static class Textures
 
     public static void ChangeBookPageNormal(int alpaka_type, int page)
     {
-        string pre = default(string);
-        int page_num = default(int);
+        string pre;
+        int page_num;
        
         book_desc = null;
         book_desc_title = null;
         book_alpaka = null;
         book_class = null;
         Resources.UnloadUnusedAssets();
-        pre = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("img/a_book_", (alpaka_type + 1)), string.Empty), Data.prefix);
+        pre = RuntimeServices.op_Addition(RuntimeServices.op_Addition("img/a_book_", (alpaka_type + 1)), Data.prefix);
         page_num = page + 1;
         if (page == 0)
         {
@@ -546,8 +544,8 @@ public static class Textures
 
     public static void ChangeBookPageRare(int page)
     {
-        string cond = default(string);
-        int page_num = default(int);
+        string cond;
+        int page_num;
        
         book_desc = null;
         book_desc_title = null;
@@ -689,7 +687,7 @@ public static class Textures
     public static void StartEndingImg(int alpaka_type, int page)
     {
         StopEnding();
-        string type = default(string);
+        string type;
        
         if (alpaka_type == 0)
         {

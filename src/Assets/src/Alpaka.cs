@@ -122,8 +122,7 @@ public class Alpaka : MonoBehaviour
 
     public virtual void Run()
     {
-		float temp_z = GetZ();
-		transform.position = new Vector3(transform.position.x, transform.position.y, temp_z);
+		transform.position = new Vector3(transform.position.x, transform.position.y, GetZ());
 
         running = true;
         renderer.enabled = true;
@@ -162,8 +161,7 @@ public class Alpaka : MonoBehaviour
 
     public virtual void OnStay()
     {
-    	float temp_z = GetZ();
-		transform.position = new Vector3(transform.position.x, transform.position.y, temp_z);
+		transform.position = new Vector3(transform.position.x, transform.position.y, GetZ());
 		    
         if (level == 5)
             transform.renderer.material.mainTexture = GetStayTexture(3);

@@ -49,8 +49,7 @@ public class AlpakaEnemy : Alpaka
             transform.position = Vector3.MoveTowards(transform.position, target, 20 * Time.deltaTime * 0.5f);
             
             float temp_z = GetZ();
-            float z = temp_z;
-            transform.position = new Vector3(transform.position.x, transform.position.y, z);
+            transform.position = new Vector3(transform.position.x, transform.position.y, temp_z);
             target.z = temp_z;
             if(transform.position == target)
             {
@@ -181,9 +180,7 @@ public class AlpakaEnemy : Alpaka
         transform.renderer.material.mainTexture = Textures.alpaka_enemy_stay_1;
         ChangeScale(SCALE.STAY, 0);
 
-        float temp_z = GetZ();
-        float z = temp_z;
-        transform.position = new Vector3(transform.position.x, transform.position.y, z);
+        transform.position = new Vector3(transform.position.x, transform.position.y, GetZ());
 
         target = appear_target;
         appear = true;

@@ -97,8 +97,6 @@ public class AlpakaMain : Alpaka {
 
 			am.game_main.PlayMix();
 
-			int alpaka_type = Data.alpaka_type;
-
 			bool levelup = false;
 			if(level != 6)
 				levelup = am.UpdateExp(false);
@@ -505,12 +503,11 @@ public class AlpakaMain : Alpaka {
 
 			StartCoroutine( ChangeTarget(false) );
 
-			AlpakaEnemy enemy = am.enemy;
 			float new_z = GetZ();
 			Vector3 pos = transform.position;
 			pos.z = new_z;
 			transform.position = pos;
-			enemy.renderer.enabled = false;
+			am.enemy.renderer.enabled = false;
 
 			am.game_main.PlayMix();
 			yield return new WaitForSeconds(5);

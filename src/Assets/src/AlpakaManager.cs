@@ -84,8 +84,8 @@ public class AlpakaManager : MonoBehaviour
 			}
 		}
 
-		int i, max = FOOD_MAX;
-		for(i=0;i<max;i++) {
+		int i;
+		for(i=0;i<FOOD_MAX;i++) {
 			if (foods[i].gameObject.active) {
 				if (food_state[i]==FOOD_STATE.CHARGE) {
 					if (System.DateTime.Now.Ticks>=(food_time[i]+food_limit[i])) {
