@@ -38,8 +38,7 @@ public class AlpakaMain : Alpaka {
 	}
 
 	public override IEnumerator DoDamage () {
-		if(transform.renderer.material.mainTexture != Textures.alpaka_attack_2
-		&& transform.renderer.material.mainTexture != Textures.alpaka_attack_2){
+		if(transform.renderer.material.mainTexture != Textures.alpaka_attack_2){
 			Alpaka food = current_food;
 			if(Data.alpaka_type==0 && level==6){
 				transform.renderer.material.mainTexture = Textures.alpaka_attack_1;
