@@ -133,7 +133,7 @@ public static class GuiResources {
 
 		left = icon_status.rect.xMin - size.w;
 		icon_retry = new GuiUtils(left, top, size.w, size.h);
-		icon_retry.Start(GuiUtils.GUI_BRINK);
+		icon_retry.Start(GuiUtils.GUI_BLINK);
 
 		// ツイートボタン
 
@@ -425,7 +425,7 @@ public static class GuiResources {
 		top = book_back.rect.yMin + pad * 2;
 		left = book_back.rect.xMin + book_back.rect.width * 0.25f - size.w / 2;
    		book_current = new GuiUtils(left, top, size.w, size.h);
-		book_current.Start(GuiUtils.GUI_BRINK);
+		book_current.Start(GuiUtils.GUI_BLINK);
 
 		// アルパカの写真の何枚目を表示しているのかの表示
 		size = Size.GetRectByWidth(23.2f, 26.4f);
@@ -499,7 +499,7 @@ public static class GuiResources {
 		top = book_num_w.rect[0].yMin + book_num_w.rect[0].height + pad * 0;
 		left = book_back.rect.xMin + pad * 2;
    		book_current = new GuiUtils(left, top, size.w, size.h);
-		book_current.Start(GuiUtils.GUI_BRINK);
+		book_current.Start(GuiUtils.GUI_BLINK);
 		
 		size = Size.GetRectByWidth(105.3f, 22.5f);
 		top = book_current.rect.yMin + book_current.rect.height;

@@ -4,7 +4,7 @@ using UnityEngine;
 public class GuiUtils {
 	// 挙動
 	public static int GUI_NONE = 0;
-	public static int GUI_BRINK = 1;
+	public static int GUI_BLINK = 1;
 	public static int GUI_CLICK = 2;
 
 	public int running;
@@ -31,8 +31,8 @@ public class GuiUtils {
 		if (texture != null) {
 			Color old = GUI.color;
 			Rect r = rect;
-			if (running == GUI_BRINK) {
-				Brink();
+			if (running == GUI_BLINK) {
+				Blink();
 			} else if (running == GUI_CLICK) {
 				Click();	
 			}
@@ -56,7 +56,7 @@ public class GuiUtils {
 	}
 
 	// 点滅
-	public virtual void Brink() {
+	public virtual void Blink() {
 		float num = count % 2;										// 点滅の感覚
 		if (num < 1) {
 			change_color = new Color(1, 1, 1, num);					// 次第に濃く
