@@ -178,7 +178,7 @@ public class AlpakaEnemy : Alpaka
         gameObject.layer = 0;
         
         transform.renderer.material.mainTexture = Textures.alpaka_enemy_stay_1;
-        ChangeScale(SCALE.STAY, 0);
+        ChangeScale(SCALE.STAY, Data.NO);
 
         transform.position = new Vector3(transform.position.x, transform.position.y, GetZ());
 
