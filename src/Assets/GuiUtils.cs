@@ -63,7 +63,7 @@ public class GuiUtils {
 		} else if (num < 1.5f) {
 			change_color = new Color(1, 1, 1, 1);
 		} else {
-			change_color = new Color(1, 1, 1, 3 - num);					// 次第に薄く
+			change_color = new Color(1, 1, 1, (2 - num) * 2);					// 次第に薄く
 		}
 		count += 0.008f;											// 点滅の速度
 		GUI.color = change_color;									// 点滅させるオブジェクトの色
