@@ -215,7 +215,7 @@ public class Book : MonoBehaviour
 		else
 			GuiResources.book_b_next.DrawWithColor(new Color(1,1,1,0.2f), Textures.next);
 
-		if (Data.level==page)
+		if (Data.rare==Data.NO && Data.alpaka_type==book_type && Data.level==page)
 			GuiResources.book_current.Draw(Textures.book_current);
 
 		if (page==7)
@@ -255,7 +255,7 @@ public class Book : MonoBehaviour
 			GuiResources.book_num_h.Draw(false);
 			GuiResources.book_num_w.Draw(false);
 			
-			if (Data.rare_level==page)
+			if (Data.rare==Data.YES && Data.rare_level==page)
 				GuiResources.book_current.Draw(Textures.book_current);
 		}
 		GuiResources.book_desc.Draw(Textures.book_desc);
