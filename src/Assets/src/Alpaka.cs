@@ -207,7 +207,6 @@ public class Alpaka : MonoBehaviour
                 transform.renderer.material.mainTexture = Textures.alpaka_food_down;
                 ChangeScale(SCALE.DOWN, Data.rare);
                 ChangeDir(target);
-                transform.position = new Vector3(transform.position.x, transform.position.y - 0.5f, transform.position.z);
             }
         }
         else if (transform.position == target)
@@ -218,7 +217,6 @@ public class Alpaka : MonoBehaviour
                 transform.renderer.material.mainTexture = Textures.alpaka_food_down;
                 ChangeScale(SCALE.DOWN, Data.rare);
                 ChangeDir(target);
-                transform.position = new Vector3(transform.position.x, transform.position.y - 0.5f, transform.position.z);
             }
         }
     }
