@@ -298,15 +298,15 @@ public class Ending : MonoBehaviour
 		
 		yield return new WaitForSeconds(2);
 		
-		color = new Color(1,1,1,0.8f);
+		back_color = new Color(1,1,1,0.8f);
 		yield return new WaitForSeconds(COLOR_TIME);
-		color = new Color(1,1,1,0.6f);
+		back_color = new Color(1,1,1,0.6f);
 		yield return new WaitForSeconds(COLOR_TIME);
-		color = new Color(1,1,1,0.4f);
+		back_color = new Color(1,1,1,0.4f);
 		yield return new WaitForSeconds(COLOR_TIME);
-		color = new Color(1,1,1,0.2f);
+		back_color = new Color(1,1,1,0.2f);
 		yield return new WaitForSeconds(COLOR_TIME);
-		color = new Color(1,1,1,0);
+		back_color = new Color(1,1,1,0);
 		
 		running = false;
 		am.game_main.EndingReturn();
