@@ -391,6 +391,8 @@ public class AlpakaMain : Alpaka {
 				gameObject.renderer.material.mainTexture = null;
 				transform.localScale = new Vector3(0,0,0);
 				ChangeDir(target);
+				
+				yield return new WaitForSeconds(0.1f);
 				state=STATE.LEVEL_UP;
 				
 				gameObject.renderer.material.mainTexture = Textures.alpaka_another;
